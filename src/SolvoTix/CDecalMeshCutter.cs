@@ -155,7 +155,7 @@ namespace SolvoTix
             {
                 // Planar UVs from the recorded bounds. For example, with minX -1 and maxX 1, x = 0
                 // gives u = 0.5.
-                Vector2 uv = new Vector2((finalVerts[i].x - minX) / (maxX - minX), (finalVerts[i].y - minY) / (maxY - minY));
+                Vector2 uv = new Vector2((finalVerts[i].x - minX) / (maxX - minX), (finalVerts[i].z - minY) / (maxY - minY));
                 finalUvs.Add(uv);
             }
         }
