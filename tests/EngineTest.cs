@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -7,17 +8,24 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Each test starts on an empty scene.</summary>
+    /// <summary>Each test starts on an empty scene with no prefs, and sees what is logged.</summary>
     public abstract class EngineTest : IDisposable
     {
+        protected readonly List<(string message, LogType type)> logs = new List<(string, LogType)>();
+
         protected EngineTest()
         {
             EngineHost.Reset();
+            PlayerPrefs.DeleteAll();
+            Application.logMessageReceived += OnLog;
         }
 
         public void Dispose()
         {
+            Application.logMessageReceived -= OnLog;
             EngineHost.Reset();
         }
+
+        private void OnLog(string pMessage, string pStackTrace, LogType pType) => logs.Add((pMessage, pType));
     }
 }

@@ -6,6 +6,22 @@ namespace ZombieKiller
 {
 	//----------------------------------------------------------------------
 	/// <summary>
+	/// The game's configured values. The asset that holds them is not in this project, so the
+	/// field defaults stand in for it.
+	/// </summary>
+	[CAssetPath("CConfigGame")]
+	public class CConfigGame : CScriptableSingleton<CConfigGame>
+	{
+		[SerializeField] private int startCoins = 500;
+
+		public int GetStartCoins()
+		{
+			return startCoins;
+		}
+	}
+
+	//----------------------------------------------------------------------
+	/// <summary>
 	/// Game balancing statistics.
 	/// </summary>
 	public class CGameBalancing

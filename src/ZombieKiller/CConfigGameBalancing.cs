@@ -1,7 +1,5 @@
 using UnityEngine;
 using SolvoTix;
-using Photon.Realtime;
-using ExitGames.Client.Photon;
 using UnityEngine.UI;
 
 

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace SolvoTix
+{
+    public static class CDebug
+    {
+        public static void Log(object pMessage)
+        {
+            Debug.Log(pMessage);
+        }
+    }
+}
