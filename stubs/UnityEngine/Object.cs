@@ -221,6 +221,16 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>With its anchors and pivot at the middle, the anchored position is the local X and Y.</summary>
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition
+        {
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+    }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {

@@ -43,7 +43,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float deltaTime { get; internal set; }
+        public static float deltaTime => EngineHost.FrameStep;
         public static int frameCount { get; internal set; }
     }
 
