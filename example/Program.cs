@@ -1,5 +1,8 @@
 using System;
+using SolvoTix;
 using UnityEngine;
+using UnityEngine.UI;
+using ZombieKiller;
 
 namespace Example
 {
@@ -16,8 +19,11 @@ namespace Example
                 case "decals":
                     RunDecals(pArgs.Length > 1 ? int.Parse(pArgs[1]) : 0);
                     return 0;
+                case "menu":
+                    RunMenu();
+                    return 0;
                 default:
-                    Console.WriteLine("Scenes: decals [threadCount]");
+                    Console.WriteLine("Scenes: decals [threadCount], menu");
                     return 1;
             }
         }
@@ -46,6 +52,21 @@ namespace Example
                 + mesh.GetIndices(0).Length / 3 + " triangles, bounds " + min + " to " + max + ", lifted to " + decal.transform.position);
             Vector2[] uv = mesh.uv;
             Console.WriteLine("UVs: " + uv.Length + ", first " + uv[0] + ", last " + uv[uv.Length - 1]);
+        }
+    
+        private static void RunMenu()
+        {
+            CFreeMoneyButton freeMoney = MenuScene.Build();
+            Button button = freeMoney.GetComponent<Button>();
+            Console.WriteLine("Menu scene: free-money button shows \"" + GameObject.Find("RewardText").GetComponent<Text>().text + "\", interactable " + button.IsInteractable());
+            bool ready = MenuScene.WaitForButton(freeMoney, 120);
+            Console.WriteLine("Frame " + Time.frameCount + ": interactable " + ready + ", pulsing " + freeMoney.GetComponent<CScaleAnimationComponent>().ActivatedPulse());
+            Console.WriteLine("Coins before: " + CSingleton<CZombieKiller>.Instance.GetPlayerData().coins);
+            freeMoney.OnClickFreeMoneyButton();
+            Console.WriteLine("Coins after: " + CSingleton<CZombieKiller>.Instance.GetPlayerData().coins
+                + ", bonus effect active " + GameObject.Find("BonusForVideoEffect")?.activeSelf
+                + ", button interactable " + button.IsInteractable()
+                + ", saved views \"" + PlayerPrefs.GetString("gunSelectRewAds", "") + "\"");
         }
     }
 }

@@ -16,5 +16,25 @@ namespace SolvoTix
         {
             PlayerPrefs.SetInt(pKey, pValue);
         }
+
+        public static bool HasKey(string pKey)
+        {
+            return PlayerPrefs.HasKey(pKey);
+        }
+
+        public static string GetString(string pKey, string pDefault)
+        {
+            return PlayerPrefs.GetString(pKey, pDefault);
+        }
+
+        public static void SetString(string pKey, string pValue)
+        {
+            PlayerPrefs.SetString(pKey, pValue);
+        }
+
+        public static void DeleteKey(string pKey)
+        {
+            PlayerPrefs.DeleteKey(pKey);
+        }
     }
 }

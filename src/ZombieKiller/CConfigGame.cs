@@ -13,10 +13,16 @@ namespace ZombieKiller
 	public class CConfigGame : CScriptableSingleton<CConfigGame>
 	{
 		[SerializeField] private int startCoins = 500;
+		[SerializeField] private int freeVideoReward = 100;
 
 		public int GetStartCoins()
 		{
 			return startCoins;
+		}
+
+		public int GetFreeVideoReward()
+		{
+			return freeVideoReward;
 		}
 	}
 

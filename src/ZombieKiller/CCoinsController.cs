@@ -1,0 +1,20 @@
+using System;
+using SolvoTix;
+
+namespace ZombieKiller
+{
+    /// <summary>
+    /// Adds coins to the player's data and to the balancing statistics.
+    /// </summary>
+    [Serializable]
+    public class CCoinsController
+    {
+        private CGameBalancing gameBalancing = new CGameBalancing();
+
+        public void AddCoins(int pCoins)
+        {
+            CSingleton<CZombieKiller>.Instance.GetPlayerData().coins += pCoins;
+            gameBalancing.AddCoins(pCoins);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ZombieKiller
+{
+    [Serializable]
+    public class CGunSelectController
+    {
+        public CCoinsController coinsController = new CCoinsController();
+    }
+}

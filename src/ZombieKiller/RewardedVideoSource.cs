@@ -1,0 +1,10 @@
+namespace ZombieKiller
+{
+    /// <summary>
+    /// The screen that asked for a rewarded video.
+    /// </summary>
+    public enum RewardedVideoSource
+    {
+        GunSelectCoinsForVideo
+    }
+}
