@@ -64,9 +64,14 @@ namespace Example
             Console.WriteLine("Coins before: " + CSingleton<CZombieKiller>.Instance.GetPlayerData().coins);
             freeMoney.OnClickFreeMoneyButton();
             Console.WriteLine("Coins after: " + CSingleton<CZombieKiller>.Instance.GetPlayerData().coins
-                + ", bonus effect active " + GameObject.Find("BonusForVideoEffect")?.activeSelf
+                + ", bonus effect active " + GameObject.Find("bonusForVideoEffect")?.activeSelf
                 + ", button interactable " + button.IsInteractable()
                 + ", saved views \"" + PlayerPrefs.GetString("gunSelectRewAds", "") + "\"");
+
+            Console.WriteLine("Buying the small pack in the store:");
+            GameObject.Find("CGooglePlayInAppBilling").GetComponent<CGooglePlayInAppBilling>().BuySmallPack();
+            EngineHost.RunFrame();
+            Console.WriteLine("Coins after the purchase: " + CSingleton<CZombieKiller>.Instance.GetPlayerData().coins);
         }
     }
 }

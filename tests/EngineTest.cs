@@ -17,6 +17,7 @@ namespace Tests
         {
             EngineHost.Reset();
             PlayerPrefs.DeleteAll();
+            Application.platform = RuntimePlatform.LinuxPlayer;
             Application.logMessageReceived += OnLog;
         }
 

@@ -27,7 +27,7 @@ namespace Tests
             Assert.Equal(before + 100, Coins);
             Assert.Equal(100, PlayerPrefs.GetInt("GameBalancingCompleteCoins", 0));
             Assert.Matches(@"^1\|.+\|1$", PlayerPrefs.GetString(SaveKey, ""));
-            Assert.True(GameObject.Find("BonusForVideoEffect").activeSelf);
+            Assert.True(GameObject.Find("bonusForVideoEffect").activeSelf);
             Assert.False(freeMoney.GetComponent<Button>().IsInteractable());
             Assert.False(freeMoney.GetComponent<CScaleAnimationComponent>().ActivatedPulse());
 

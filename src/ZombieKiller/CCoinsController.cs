@@ -16,5 +16,13 @@ namespace ZombieKiller
             CSingleton<CZombieKiller>.Instance.GetPlayerData().coins += pCoins;
             gameBalancing.AddCoins(pCoins);
         }
+
+        /// <summary>
+        /// The kind of addition changes nothing here yet: the coins are added as above.
+        /// </summary>
+        public void AddCoins(int pCoins, ETypeOfAddCoins pType)
+        {
+            AddCoins(pCoins);
+        }
     }
 }

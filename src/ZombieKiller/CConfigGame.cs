@@ -14,6 +14,13 @@ namespace ZombieKiller
 	{
 		[SerializeField] private int startCoins = 500;
 		[SerializeField] private int freeVideoReward = 100;
+		[SerializeField] private int smallPackRewards = 1000;
+		[SerializeField] private int normalPackRewards = 6000;
+		[SerializeField] private int monsterPackRewards = 15000;
+		[SerializeField] private int topDealRewards = 3000;
+		[SerializeField] private int topDealFirstAidKits = 3;
+		[SerializeField] private int topDealGrenades = 5;
+		[SerializeField] private int topDealSniperAmmo = 20;
 
 		public int GetStartCoins()
 		{
@@ -23,6 +30,41 @@ namespace ZombieKiller
 		public int GetFreeVideoReward()
 		{
 			return freeVideoReward;
+		}
+
+		public int GetSmallPackRewards()
+		{
+			return smallPackRewards;
+		}
+
+		public int GetNormalPackRewards()
+		{
+			return normalPackRewards;
+		}
+
+		public int GetMonsterPackRewards()
+		{
+			return monsterPackRewards;
+		}
+
+		public int GetTopDealRewards()
+		{
+			return topDealRewards;
+		}
+
+		public int GetTopDealFirstAidKits()
+		{
+			return topDealFirstAidKits;
+		}
+
+		public int GetTopDealGrenades()
+		{
+			return topDealGrenades;
+		}
+
+		public int GetTopDealSniperAmmo()
+		{
+			return topDealSniperAmmo;
 		}
 	}
 

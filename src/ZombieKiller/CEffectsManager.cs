@@ -11,10 +11,38 @@ namespace ZombieKiller
     {
         [SerializeField]
         private GameObject bonusForVideoEffect;
+        [SerializeField]
+        private GameObject buyTopDealEffect;
+        [SerializeField]
+        private GameObject buySmallPackEffect;
+        [SerializeField]
+        private GameObject buyNormalPackEffect;
+        [SerializeField]
+        private GameObject buyMonsterPackEffect;
 
         public void BonusForVideoEffect()
         {
             bonusForVideoEffect.SetActive(true);
+        }
+
+        public void BuyTopDealEffect()
+        {
+            buyTopDealEffect.SetActive(true);
+        }
+
+        public void BuySmallPackEffect()
+        {
+            buySmallPackEffect.SetActive(true);
+        }
+
+        public void BuyNormalPackEffect()
+        {
+            buyNormalPackEffect.SetActive(true);
+        }
+
+        public void BuyMonsterPackEffect()
+        {
+            buyMonsterPackEffect.SetActive(true);
         }
     }
 }

@@ -3,11 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 
 namespace ZombieKiller
 {
 	[CSingletonAttribute("Singletons/CGoogleAnalytics", true, null, null)]
+	[RequireComponent(typeof(GoogleAnalyticsV4))]
 	public class CGoogleAnalytics : CSingleton<CGoogleAnalytics>
 	{
 		private List<string> errors = new List<string>();
@@ -125,6 +127,22 @@ namespace ZombieKiller
 			if (Application.platform != RuntimePlatform.WindowsEditor || CScriptableSingleton<CConfigDebug>.Instance.allowAnalyticsInEditor)
 			{
 				this.googleAnalytics.LogScreen(pScreenName);
+			}
+		}
+
+		public void LogBuyOffer(string pOffer, int pDay)
+		{
+			if (Application.platform != RuntimePlatform.WindowsEditor || CScriptableSingleton<CConfigDebug>.Instance.allowAnalyticsInEditor)
+			{
+				this.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("BuyOffer").SetEventAction(pOffer).SetEventLabel(pDay.ToString()));
+			}
+		}
+
+		public void LogTransaction(Product pProduct)
+		{
+			if (Application.platform != RuntimePlatform.WindowsEditor || CScriptableSingleton<CConfigDebug>.Instance.allowAnalyticsInEditor)
+			{
+				this.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Transaction").SetEventAction(pProduct.definition.id).SetEventLabel(pProduct.metadata.localizedPriceString));
 			}
 		}
 

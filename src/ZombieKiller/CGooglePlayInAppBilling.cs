@@ -111,8 +111,8 @@ namespace ZombieKiller
             // NO ADS PRODUCT
             if (string.Equals(e.purchasedProduct.definition.id, NO_ADS_NAME, StringComparison.Ordinal))
             {
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogBuyOffer(NO_ADS_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogTransaction(e.purchasedProduct);
+                CSingleton<CGoogleAnalytics>.Instance.LogBuyOffer(NO_ADS_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
+                CSingleton<CGoogleAnalytics>.Instance.LogTransaction(e.purchasedProduct);
             }
 
             // TOP DEAL OFFER PACK
@@ -125,8 +125,8 @@ namespace ZombieKiller
                 CSingleton<CZombieKiller>.Instance.ShopItemDataManager.PurchaseShopItemsTopDeal(EShopItemID.Grenade, CScriptableSingleton<CConfigGame>.Instance.GetTopDealGrenades());
                 CSingleton<CZombieKiller>.Instance.ShopItemDataManager.PurchaseShopItemsTopDeal(EShopItemID.SniperAmmo, CScriptableSingleton<CConfigGame>.Instance.GetTopDealSniperAmmo());
 
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogBuyOffer(TOP_OFFER_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogTransaction(e.purchasedProduct);
+                CSingleton<CGoogleAnalytics>.Instance.LogBuyOffer(TOP_OFFER_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
+                CSingleton<CGoogleAnalytics>.Instance.LogTransaction(e.purchasedProduct);
                 
                 CUITopDealMenu.OnTopDealPopUpClose();
             }
@@ -136,8 +136,8 @@ namespace ZombieKiller
             {
                 CSingleton<CMainMenuController>.Instance.gunSelectController.coinsController.AddCoins(CScriptableSingleton<CConfigGame>.Instance.GetSmallPackRewards(), ETypeOfAddCoins.BuyFromShop);
                 CSingleton<CMainMenuController>.Instance.effectsManager.BuySmallPackEffect();
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogBuyOffer(SMALL_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogTransaction(e.purchasedProduct);
+                CSingleton<CGoogleAnalytics>.Instance.LogBuyOffer(SMALL_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
+                CSingleton<CGoogleAnalytics>.Instance.LogTransaction(e.purchasedProduct);
             }
 
             // NORMAL PACK
@@ -145,8 +145,8 @@ namespace ZombieKiller
             {
                 CSingleton<CMainMenuController>.Instance.gunSelectController.coinsController.AddCoins(CScriptableSingleton<CConfigGame>.Instance.GetNormalPackRewards(), ETypeOfAddCoins.BuyFromShop);
                 CSingleton<CMainMenuController>.Instance.effectsManager.BuyNormalPackEffect();
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogBuyOffer(NORMAL_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogTransaction(e.purchasedProduct);
+                CSingleton<CGoogleAnalytics>.Instance.LogBuyOffer(NORMAL_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
+                CSingleton<CGoogleAnalytics>.Instance.LogTransaction(e.purchasedProduct);
             }
 
             // MONSTER PACK
@@ -154,8 +154,8 @@ namespace ZombieKiller
             {
                 CSingleton<CMainMenuController>.Instance.gunSelectController.coinsController.AddCoins(CScriptableSingleton<CConfigGame>.Instance.GetMonsterPackRewards(), ETypeOfAddCoins.BuyFromShop);
                 CSingleton<CMainMenuController>.Instance.effectsManager.BuyMonsterPackEffect();
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogBuyOffer(MONSTER_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
-                CSingleton<CGoogleAnalyticsZK>.Instance.LogTransaction(e.purchasedProduct);
+                CSingleton<CGoogleAnalytics>.Instance.LogBuyOffer(MONSTER_PACK_NAME, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay());
+                CSingleton<CGoogleAnalytics>.Instance.LogTransaction(e.purchasedProduct);
             }
             else
             {

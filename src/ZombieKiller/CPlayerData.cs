@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SolvoTix;
 
 namespace ZombieKiller
@@ -8,5 +9,12 @@ namespace ZombieKiller
     public class CPlayerData
     {
         public int coins = CScriptableSingleton<CConfigGame>.Instance.GetStartCoins();
+        public int day = 1;
+        public Dictionary<EShopItemID, int> shopItems = new Dictionary<EShopItemID, int>();
+
+        public int GetDay()
+        {
+            return day;
+        }
     }
 }

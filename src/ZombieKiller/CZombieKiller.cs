@@ -3,7 +3,8 @@ using SolvoTix;
 namespace ZombieKiller
 {
     /// <summary>
-    /// The game's main singleton: its settings, the ad controller and the player's data.
+    /// The game's main singleton: its settings, the ad controller, the player's data and its
+    /// managers.
     /// </summary>
     public class CZombieKiller : CSingleton<CZombieKiller>
     {
@@ -11,6 +12,8 @@ namespace ZombieKiller
         public CAdController adController = new CAdController();
 
         private CPlayerData playerData = new CPlayerData();
+
+        public CShopItemDataManager ShopItemDataManager { get; private set; } = new CShopItemDataManager();
 
         public CPlayerData GetPlayerData()
         {

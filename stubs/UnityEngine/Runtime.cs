@@ -12,11 +12,22 @@ namespace UnityEngine
         Exception
     }
 
+    public enum RuntimePlatform
+    {
+        WindowsEditor,
+        LinuxPlayer,
+        Android,
+        IPhonePlayer
+    }
+
     public delegate void LogCallback(string pCondition, string pStackTrace, LogType pType);
 
     public static class Application
     {
         public static event LogCallback logMessageReceived;
+
+        /// <summary>The host sets the platform that the game runs as.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
         internal static void Log(LogType pType, string pMessage, string pStackTrace)
         {

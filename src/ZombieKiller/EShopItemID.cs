@@ -1,0 +1,9 @@
+namespace ZombieKiller
+{
+    public enum EShopItemID
+    {
+        FirstAidKid,
+        Grenade,
+        SniperAmmo
+    }
+}

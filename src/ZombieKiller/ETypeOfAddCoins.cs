@@ -1,0 +1,8 @@
+namespace ZombieKiller
+{
+    public enum ETypeOfAddCoins
+    {
+        TopDeal,
+        BuyFromShop
+    }
+}
