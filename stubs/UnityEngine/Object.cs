@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: objects, components and their lifecycle, as Unity runs them.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -51,7 +50,6 @@ namespace UnityEngine
         public bool activeSelf { get; private set; }
         public bool activeInHierarchy => activeSelf && !destroyed;
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         /// <summary>Stand-in only: the root that StaticBatchingUtility.Combine batched this object under.</summary>
         public GameObject staticBatchRoot { get; internal set; }
@@ -139,7 +137,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         internal override bool IsDestroyed => gameObject == null;
 
