@@ -31,7 +31,7 @@ namespace Example
         private static void RunDecals(int pThreadCount)
         {
             DecalScene.Build(pThreadCount);
-            Console.WriteLine("Decal scene, threadCount " + pThreadCount + ": left click at the middle of the screen");
+            Console.WriteLine("Decal scene, threadCount " + pThreadCount + ": left click near the middle of the screen, on the plane");
             EngineHost.Click(new Vector3(430, 320, 0));
             GameObject decal = DecalScene.WaitForDecal(200);
             if (decal == null)
