@@ -61,6 +61,12 @@ namespace Tests
             effect.enabled = true;
             EngineHost.RunFrames(2);
             AssertAt(image, 0.9f, 10);
+            // Enabled again before the ease-back ends, it goes on pumping and jumping.
+            effect.enabled = false;
+            EngineHost.RunFrames(5);
+            effect.enabled = true;
+            EngineHost.RunFrames(52);
+            AssertAt(image, 1.1f, 15);
         }
 
         [Fact]

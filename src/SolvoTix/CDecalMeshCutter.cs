@@ -12,6 +12,12 @@ namespace SolvoTix
     {
         private const string Decal = "Decal";
 
+        /// <summary>
+        /// A border vertex this close outside a plane counts as inside, so that a cut point which
+        /// rounding leaves just outside is not cut again, endlessly.
+        /// </summary>
+        private const float OnPlaneTolerance = 0.0001f;
+
         private static bool DebugEnabled = true;
 
         private CDecalMeshCutter.CDecalObject[] decalObjects;
@@ -26,6 +32,7 @@ namespace SolvoTix
         private Material material;
 
         private Vector3 sumNormal;
+        private int normalCount;
         private List<Vector3> finalVerts = new List<Vector3>(4);
         private List<Vector2> finalUvs = new List<Vector2>(2);
         private List<int> finalIndicies = new List<int>(6);
@@ -105,6 +112,7 @@ namespace SolvoTix
         {
             for (int i = 0; i < decalObjects.Length; i++)
             {
+                borderVerts.Clear();
 
                 for (int j = 0; j < decalObjects[i].Indicies.Length; j++)
                 {
@@ -135,12 +143,6 @@ namespace SolvoTix
                     }
                 }
 
-                // Three normals are summed per kept triangle, so dividing by the vertex count
-                // gives their average. It is then rotated to world space and scaled by offset to
-                // give the decal object's small lift off the surface.
-                sumNormal /= finalVerts.Count;
-                sumNormal = decalObjects[i].Rotation * sumNormal * offset;
-                
                 // Clipping can append new triangles to borderVerts. Count is re-read each step, so
                 // the appended pieces are clipped too.
                 for (int j = 0; j < borderVerts.Count; j += 3)
@@ -150,6 +152,11 @@ namespace SolvoTix
                             break;
                 }
             }
+
+            // Three world normals are summed per kept triangle, so dividing by their count gives
+            // their average. It is scaled by offset to give the decal object's small lift off the
+            // surface. With no triangle wholly inside, the lift points back along the decal's ray.
+            sumNormal = normalCount > 0 ? sumNormal / normalCount * offset : decalRotation * CVector3.forward * -offset;
 
             for (int i = 0; i < finalVerts.Count; i++)
             {
@@ -193,9 +200,10 @@ namespace SolvoTix
             {
                 if (pAddToList)
                 {
-                    sumNormal += pDecalObject.Normals[pIndex1];
-                    sumNormal += pDecalObject.Normals[pIndex2];
-                    sumNormal += pDecalObject.Normals[pIndex3];
+                    sumNormal += pDecalObject.Rotation * pDecalObject.Normals[pIndex1];
+                    sumNormal += pDecalObject.Rotation * pDecalObject.Normals[pIndex2];
+                    sumNormal += pDecalObject.Rotation * pDecalObject.Normals[pIndex3];
+                    normalCount += 3;
                     AddTriangle(pDecalObject, vertA, vertB, vertC);
                 }
                 return ETriagnePosition.Left;
@@ -221,6 +229,9 @@ namespace SolvoTix
             finalVerts.Add(tempA);
             finalVerts.Add(tempB);
             finalVerts.Add(tempC);
+            CheckMinMax(tempA);
+            CheckMinMax(tempB);
+            CheckMinMax(tempC);
 
             // Every triangle gets three new vertices, and none are shared.
             int finalOffset = finalVerts.Count;
@@ -256,9 +267,9 @@ namespace SolvoTix
             Vector3 vertB = borderVerts[pVert2];
             Vector3 vertC = borderVerts[pVert3];
 
-            bool vertAside = pPlane.GetSide(vertA);
-            bool vertBside = pPlane.GetSide(vertB);
-            bool vertCside = pPlane.GetSide(vertC);
+            bool vertAside = pPlane.GetDistanceToPoint(vertA) > OnPlaneTolerance;
+            bool vertBside = pPlane.GetDistanceToPoint(vertB) > OnPlaneTolerance;
+            bool vertCside = pPlane.GetDistanceToPoint(vertC) > OnPlaneTolerance;
 
             if (vertAside && vertBside && vertCside)
                 return false;
@@ -275,9 +286,6 @@ namespace SolvoTix
             if (pLastPlane)
             {
                 AddTriangle(pDecalObject, borderVerts[pVert1], borderVerts[pVert2], borderVerts[pVert3]);
-                CheckMinMax(vertA);
-                CheckMinMax(vertB);
-                CheckMinMax(vertC);
             }
             return true;
         }
@@ -298,9 +306,10 @@ namespace SolvoTix
                 inter2 = GetIntersactPoint(pPlane, borderVerts[pPositiveVert], borderVerts[pThirtVert]);
                 borderVerts[pPositiveVert] = inter1;
 
-                Vector3 cross = Vector3.Cross(inter2 - inter1, borderVerts[pThirtVert] - inter1);
-                // The sign of cross.y picks the vertex order of the appended triangle.
-                if (cross.y > 0)
+                // The appended triangle keeps the winding of the triangle's three slots. When the
+                // second vertex's slot comes just before the positive one's, that order is
+                // (inter1, inter2, third); else it is the reverse.
+                if ((pSecondVert - pPositiveVert + 3) % 3 == 2)
                 {
                     borderVerts.Add(inter1);
                     borderVerts.Add(inter2);
@@ -332,9 +341,9 @@ namespace SolvoTix
         private Vector3 GetIntersactPoint(Plane pPlane, Vector3 pPointA, Vector3 pPointB)
         {
             // This is the fraction along A to B where the signed distance reaches zero. For
-            // example, dA = 0.3 and dB = -0.1 give 0.75. Callers pass edges whose ends lie on
-            // opposite sides, so the denominator is positive.
-            float lambda = pPlane.GetDistanceToPoint(pPointA) / (pPlane.GetDistanceToPoint(pPointA) - pPlane.GetDistanceToPoint(pPointB));
+            // example, dA = 0.3 and dB = -0.1 give 0.75. A point that an earlier cut already moved
+            // onto the plane is its own intersection.
+            float lambda = pPlane.GetDistanceToPoint(pPointA) == 0 ? 0 : pPlane.GetDistanceToPoint(pPointA) / (pPlane.GetDistanceToPoint(pPointA) - pPlane.GetDistanceToPoint(pPointB));
 
             Vector3 difference = pPointB - pPointA;
             return pPointA + lambda * difference;

@@ -94,7 +94,7 @@ namespace ZombieKiller
 		{
 			if (Application.platform != RuntimePlatform.WindowsEditor || CScriptableSingleton<CConfigDebug>.Instance.allowAnalyticsInEditor)
 			{
-				this.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("RateUsDialog").SetEventAction("Close").SetEventLabel(pMenu));
+				this.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("RateUsDialog").SetEventAction("Open").SetEventLabel(pMenu));
 			}
 		}
 

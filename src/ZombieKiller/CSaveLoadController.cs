@@ -60,7 +60,7 @@ namespace ZombieKiller
             {
                 // The blank-line separator is inserted only when the low-space warning comes
                 // first.
-                text += ((text.Length > 0) ? " \n\n " : string.Empty) + ((flag && !CScriptableSingleton<CConfigDebug>.Instance.dontShowTutorial) ? CSingleton<CTranslation>.Instance.GetText("Save.SaveOk") : (CSingleton<CTranslation>.Instance.GetText("Save.SaveFail") + " : " + text3));
+                text += ((text.Length > 0) ? " \n\n " : string.Empty) + (flag ? CSingleton<CTranslation>.Instance.GetText("Save.SaveOk") : (CSingleton<CTranslation>.Instance.GetText("Save.SaveFail") + " : " + text3));
             }
             pErrorMasage = text;
             return flag;
@@ -260,6 +260,7 @@ namespace ZombieKiller
             if (!flag)
             {
                 Debug.LogError("@ Error in method WriteToBinaryWriter!:" + pExceptionMessage);
+                bw.Close();
                 return false;
             }
             output.Close();

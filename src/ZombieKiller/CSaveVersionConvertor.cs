@@ -275,10 +275,11 @@ namespace ZombieKiller
                             Debug.Log("Converting sensitivity.");
                             float @float = CPlayerPrefsX.GetFloat("Sensitivity", 3.5f);
                             float old = @float;
-                            // Maps the old 5–100 range onto 1–6: 5→1, 100→6, and the default
-                            // 3.5→about 0.92.
+                            // Maps the old 5–100 range onto 1–6: 5→1, 100→6. A sensitivity never
+                            // stored is left unset, so its default applies.
                             float value = (old - 5f) * 5f / 95f + 1f;
-                            CPlayerPrefsX.SetFloat("Sensitivity", value);
+                            if (CPlayerPrefsX.HasKey("Sensitivity"))
+                                CPlayerPrefsX.SetFloat("Sensitivity", value);
                             CPlayerPrefsX.Save();
                             break;
                     }
@@ -443,8 +444,8 @@ namespace ZombieKiller
             "2.8",
             "2.9",
             "3.0",
-            "3.45",
-            "3.47"
+            "3.1",
+            "3.45"
         };
     }
 }

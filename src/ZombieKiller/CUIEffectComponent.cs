@@ -110,6 +110,9 @@ namespace ZombieKiller
         {
             if(!running)
             {
+                // Ease-back tweens from StopEffects may still run; they would fight the new loops
+                // and clear the running flags when they complete.
+                LeanTween.cancel(image.gameObject);
                 running = true;
                 if(playPump)
                 {
@@ -183,8 +186,8 @@ namespace ZombieKiller
 
         void SetImageScale()
         {
-            // Vector2 converts with z of 0, so the image's Z scale is set to 0 whenever this runs.
-            image.gameObject.transform.localScale = new Vector2(localScaleX, localScaleY);
+            // The image's Z scale is kept.
+            image.gameObject.transform.localScale = new Vector3(localScaleX, localScaleY, image.gameObject.transform.localScale.z);
         }
         #endregion
 
@@ -208,9 +211,8 @@ namespace ZombieKiller
 
         void SetImagePosition()
         {
-            // Vector2 converts with z of 0, so the local Z position is reset to 0 each frame while
-            // jumping.
-            image.gameObject.transform.localPosition = new Vector2(image.gameObject.transform.localPosition.x, positionY);
+            // The local Z position is kept while jumping.
+            image.gameObject.transform.localPosition = new Vector3(image.gameObject.transform.localPosition.x, positionY, image.gameObject.transform.localPosition.z);
         }
         #endregion
         #endregion
