@@ -53,11 +53,9 @@ namespace Tests
             return quad.transform;
         }
 
-        private static CDecalManager Manager => GameObject.Find("Decal Manager").GetComponent<CDecalManager>();
-
         private static Mesh PlaceDecal(Transform[] pTargets, Vector3 pMidPoint, Quaternion pRotation, out Vector3 pLift)
         {
-            Manager.AddDecal(pTargets, pMidPoint, pRotation, new Material(), 1);
+            GameObject.Find("Decal Manager").GetComponent<CDecalManager>().AddDecal(pTargets, pMidPoint, pRotation, new Material(), 1);
             GameObject decal = GameObject.Find("Decal");
             decal.name = "Placed";
             pLift = decal.transform.position;

@@ -343,7 +343,8 @@ namespace SolvoTix
             // This is the fraction along A to B where the signed distance reaches zero. For
             // example, dA = 0.3 and dB = -0.1 give 0.75. A point that an earlier cut already moved
             // onto the plane is its own intersection.
-            float lambda = pPlane.GetDistanceToPoint(pPointA) == 0 ? 0 : pPlane.GetDistanceToPoint(pPointA) / (pPlane.GetDistanceToPoint(pPointA) - pPlane.GetDistanceToPoint(pPointB));
+            float distanceA = pPlane.GetDistanceToPoint(pPointA);
+            float lambda = distanceA == 0 ? 0 : distanceA / (distanceA - pPlane.GetDistanceToPoint(pPointB));
 
             Vector3 difference = pPointB - pPointA;
             return pPointA + lambda * difference;
