@@ -20,7 +20,7 @@ namespace SolvoTix
 
         private static bool DebugEnabled = true;
 
-        private CDecalMeshCutter.CDecalObject[] decalObjects;
+        private CDecalObject[] decalObjects;
 
         private Vector3 midPoint;
 
@@ -41,10 +41,10 @@ namespace SolvoTix
         /// <summary>
         /// Start at the float extremes so the first CheckMinMax call sets all four bounds.
         /// </summary>
-        private float minX = 3.402823E+38f;
-        private float minY = 3.402823E+38f;
-        private float maxX = -3.402823E+38f;
-        private float maxY = -3.402823E+38f;
+        private float minX = float.MaxValue;
+        private float minY = float.MaxValue;
+        private float maxX = -float.MaxValue;
+        private float maxY = -float.MaxValue;
 
         private enum ETriagnePosition
         {
@@ -169,8 +169,7 @@ namespace SolvoTix
 
         public void CreateDecal()
         {
-            GameObject obj;
-            obj = new GameObject(Decal, typeof(MeshFilter), typeof(MeshRenderer));
+            GameObject obj = new GameObject(Decal, typeof(MeshFilter), typeof(MeshRenderer));
             // Vertices are already in world space, so the object's position acts only as the
             // normal-direction lift.
             obj.transform.position = sumNormal;
