@@ -12,7 +12,7 @@ public class ObtariaTesting : MonoBehaviour
 
     private Thread thread;
     public CDecalManager dm;
-    private bool b;
+    private bool threadStarted;
 
     void Start()
     {
@@ -40,11 +40,11 @@ public class ObtariaTesting : MonoBehaviour
 
         if (cutter != null)
         {
-            if(!b)
+            if(!threadStarted)
             {
                 thread = new Thread(cutter.GetDecalRenderer);
             thread.Start();
-                b = true;
+                threadStarted = true;
         }
 
             if(!thread.IsAlive)

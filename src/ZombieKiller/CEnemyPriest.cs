@@ -115,7 +115,7 @@ namespace ZombieKiller
 			int count = 10;
 			for(int i = 0; i < count; i++) {
 				// Ten bursts spaced 1/20 s apart, from 0 to 0.45 s.
-				CTimerExtensionsForMonoBehaviour.Timer(this, PlayBloodEffect, (float)i / (float)(count*2));
+				CTimerExtensionsForMonoBehaviour.Timer(this, PlayBloodEffect, (float)i / (count*2));
 			}
 		}
 

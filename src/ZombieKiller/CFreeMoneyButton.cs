@@ -113,10 +113,10 @@ namespace ZombieKiller
 			DateTime timeNow = TimeNow();
 			// Compares whole days since DateTime.MinValue, so the reset happens at midnight, not
 			// after 24 h. For example, 23:59 and 00:01 the next day count as different days.
-			TimeSpan a = new TimeSpan(timeNow.Ticks);
-			TimeSpan b = new TimeSpan(savedTime.Ticks);
+			TimeSpan spanNow = new TimeSpan(timeNow.Ticks);
+			TimeSpan spanSaved = new TimeSpan(savedTime.Ticks);
 
-			if (a.Days != b.Days)
+			if (spanNow.Days != spanSaved.Days)
 			{
 				CPlayerPrefsX.DeleteKey(SAVE_NAME_GUNSELECT_REWARDED_ADS);
 			}
@@ -179,7 +179,7 @@ namespace ZombieKiller
 			numberOfViewedAds++;
 			SaveNumberOfViewedShopAds();
 
-			CSingleton<CMainMenuController>.Instance.gunSelectController.coinsController.AddCoins((int)currentReward);
+			CSingleton<CMainMenuController>.Instance.gunSelectController.coinsController.AddCoins(currentReward);
 
 			CSingleton<CMainMenuController>.Instance.effectsManager.BonusForVideoEffect();
 			// Unsubscribing here stops later ads from another screen reaching this button.

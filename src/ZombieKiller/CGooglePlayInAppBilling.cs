@@ -166,7 +166,7 @@ namespace ZombieKiller
             return PurchaseProcessingResult.Complete;
         }
 
-        public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+        public void OnPurchaseFailed(Product pProduct, PurchaseFailureReason pFailureReason)
         {
         }
 
