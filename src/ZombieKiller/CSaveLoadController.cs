@@ -13,16 +13,8 @@ namespace ZombieKiller
     /// </summary>
     public class CSaveLoadController
     {
-        /// <summary>
-        /// The same name is also written as a literal in LoadData, SaveData and DeleteSave, so
-        /// change them all together.
-        /// </summary>
         private const string C_SAVE_DATA_FILE_DEFAULT = "/save.dat";
-        /// <summary>
-        /// 0xbb8 is 3000 bytes. IsEnoughSpaceOnDisk compares against the literal 3000, not this
-        /// constant.
-        /// </summary>
-        private const int MIN_DISK_SPACE_REQUIRED_BYTES = 0xbb8;
+        private const int MIN_DISK_SPACE_REQUIRED_BYTES = 3000;
 
         /// <summary>
         /// A null or empty name falls back to the default file. Returns null when the file is
@@ -30,12 +22,12 @@ namespace ZombieKiller
         /// </summary>
         public CPlayerData LoadData(string pFileName = null)
         {
-            string text = pFileName;
-            if (string.IsNullOrEmpty(text))
+            string fileName = pFileName;
+            if (string.IsNullOrEmpty(fileName))
             {
-                text = "/save.dat";
+                fileName = C_SAVE_DATA_FILE_DEFAULT;
             }
-            return this.VersionedLoadDatFromFile(text);
+            return this.VersionedLoadDatFromFile(fileName);
         }
 
         /// <summary>
@@ -45,25 +37,25 @@ namespace ZombieKiller
         /// </summary>
         public bool SaveData(CPlayerData pPlayerData, out string pErrorMasage, string pFileName = null)
         {
-            string text = string.Empty;
+            string message = string.Empty;
             if (!this.IsEnoughSpaceOnDisk())
             {
-                text = CSingleton<CTranslation>.Instance.GetText("Save.LowSpace");
+                message = CSingleton<CTranslation>.Instance.GetText("Save.LowSpace");
             }
-            string text2 = pFileName;
-            if (string.IsNullOrEmpty(text2))
+            string fileName = pFileName;
+            if (string.IsNullOrEmpty(fileName))
             {
-                text2 = "/save.dat";
+                fileName = C_SAVE_DATA_FILE_DEFAULT;
             }
-            bool flag = this.VersionedSaveDataToFile(text2, pPlayerData, out string text3);
-            if (!flag || (text.Length > 0))
+            bool saved = this.VersionedSaveDataToFile(fileName, pPlayerData, out string exceptionMessage);
+            if (!saved || (message.Length > 0))
             {
                 // The blank-line separator is inserted only when the low-space warning comes
                 // first.
-                text += ((text.Length > 0) ? " \n\n " : string.Empty) + (flag ? CSingleton<CTranslation>.Instance.GetText("Save.SaveOk") : (CSingleton<CTranslation>.Instance.GetText("Save.SaveFail") + " : " + text3));
+                message += ((message.Length > 0) ? " \n\n " : string.Empty) + (saved ? CSingleton<CTranslation>.Instance.GetText("Save.SaveOk") : (CSingleton<CTranslation>.Instance.GetText("Save.SaveFail") + " : " + exceptionMessage));
             }
-            pErrorMasage = text;
-            return flag;
+            pErrorMasage = message;
+            return saved;
         }
 
         /// <summary>
@@ -72,9 +64,8 @@ namespace ZombieKiller
         /// </summary>
         public CPlayerData GetPlayerData(BinaryReader br)
         {
-            string[] byGameVersionCamelCase = CSaveVersionConvertor.ConvertToLatestVersionStringForm(br);
-            CPlayerData playerDataFromStringForm = CSaveVersionConvertor.GetPlayerDataFromStringForm(byGameVersionCamelCase);
-            return playerDataFromStringForm;
+            string[] stringForm = CSaveVersionConvertor.ConvertToLatestVersionStringForm(br);
+            return CSaveVersionConvertor.GetPlayerDataFromStringForm(stringForm);
         }
 
         /// <summary>
@@ -83,10 +74,9 @@ namespace ZombieKiller
         /// </summary>
         public static void DeleteSave()
         {
-            bool flag = File.Exists(Application.persistentDataPath + "/save.dat");
-            if (flag)
+            if (File.Exists(Application.persistentDataPath + C_SAVE_DATA_FILE_DEFAULT))
             {
-                File.Delete(Application.persistentDataPath + "/save.dat");
+                File.Delete(Application.persistentDataPath + C_SAVE_DATA_FILE_DEFAULT);
             }
             else
             {
@@ -94,8 +84,7 @@ namespace ZombieKiller
             }
             if (CSolvoTix.Platform.IsMobileDevice())
             {
-                flag = Directory.Exists(Application.persistentDataPath);
-                if (flag)
+                if (Directory.Exists(Application.persistentDataPath))
                 {
                     try
                     {
@@ -119,14 +108,13 @@ namespace ZombieKiller
                     Directory.Delete(path, true);
                 }
                 string[] files = Directory.GetFiles(Application.persistentDataPath);
-                foreach (string text in files)
+                foreach (string file in files)
                 {
                     // The match is an exact string comparison, so only a path built with a
                     // backslash keeps output_log.txt.
-                    bool flag2 = !text.Equals(Application.persistentDataPath + "\\output_log.txt");
-                    if (flag2)
+                    if (!file.Equals(Application.persistentDataPath + "\\output_log.txt"))
                     {
-                        File.Delete(text);
+                        File.Delete(file);
                     }
                 }
             }
@@ -149,20 +137,17 @@ namespace ZombieKiller
 
         /// <summary>
         /// iOS and non-editor desktop platforms always report enough space. The check passes only
-        /// when free bytes are strictly above 3000.
+        /// when free bytes are strictly above MIN_DISK_SPACE_REQUIRED_BYTES.
         /// </summary>
         private bool IsEnoughSpaceOnDisk()
         {
-            bool flag = CSolvoTix.Platform.IsMobile();
-            if (flag)
+            if (CSolvoTix.Platform.IsMobile())
             {
-                bool flag2 = CSolvoTix.Platform.IsIos();
-                if (flag2)
+                if (CSolvoTix.Platform.IsIos())
                 {
                     return true;
                 }
-                bool flag3 = CSolvoTix.Platform.IsAndroid();
-                if (flag3)
+                if (CSolvoTix.Platform.IsAndroid())
                 {
                     // StatFs is opened on the persistent data path, so it measures the volume that
                     // holds the save.
@@ -170,26 +155,24 @@ namespace ZombieKiller
                     {
                         Application.persistentDataPath
                     });
-                    long num = androidJavaObject.Call<long>("getAvailableBytes", new object[0]);
-                    Debug.Log("@ disk space [Bytes]: " + num);
-                    return num > 3000L;
+                    long availableBytes = androidJavaObject.Call<long>("getAvailableBytes", new object[0]);
+                    Debug.Log("@ disk space [Bytes]: " + availableBytes);
+                    return availableBytes > MIN_DISK_SPACE_REQUIRED_BYTES;
                 }
             }
-            bool flag4 = Application.platform == RuntimePlatform.WindowsEditor;
-            if (flag4)
+            if (Application.platform == RuntimePlatform.WindowsEditor)
             {
-                ulong num2;
-                ulong num3;
-                ulong num4;
+                ulong freeBytesAvailable;
+                ulong totalNumberOfBytes;
+                ulong totalNumberOfFreeBytes;
                 // Checks drive C:\ whatever volume holds the data path. A failed query counts as
                 // low space.
-                bool flag5 = !CSaveLoadController.GetDiskFreeSpaceEx("C:\\", out num2, out num3, out num4);
-                if (flag5)
+                if (!CSaveLoadController.GetDiskFreeSpaceEx("C:\\", out freeBytesAvailable, out totalNumberOfBytes, out totalNumberOfFreeBytes))
                 {
                     Debug.Log("@ Free disk error occurred: " + Marshal.GetExceptionForHR(Marshal.GetLastWin32Error()).Message);
                     return false;
                 }
-                return num2 > 3000UL;
+                return freeBytesAvailable > MIN_DISK_SPACE_REQUIRED_BYTES;
             }
             return true;
         }
@@ -198,7 +181,7 @@ namespace ZombieKiller
         {
             UnityEngine.Object.Destroy(CSingleton<CPromoManager>.Instance.gameObject);
             UnityEngine.Object.Destroy(CSingleton<COnlineSettings>.Instance.gameObject);
-            UnityEngine.Object.Destroy(CSingleton<CGoogleAnalyticsZK>.Instance.gameObject);
+            UnityEngine.Object.Destroy(CSingleton<CGoogleAnalytics>.Instance.gameObject);
             UnityEngine.Object.Destroy(CSingleton<CZombieKiller>.Instance.gameObject);
             UnityEngine.Object.Destroy(CSingleton<CTranslation>.Instance.gameObject);
         }
@@ -210,8 +193,7 @@ namespace ZombieKiller
         {
             // A missing file is normal before the first game, so it is logged as an error only
             // once the player has played.
-            bool flag = File.Exists(Application.persistentDataPath + pFileName);
-            if (flag)
+            if (File.Exists(Application.persistentDataPath + pFileName))
             {
                 FileStream input = new FileStream(Application.persistentDataPath + pFileName, FileMode.Open);
                 BinaryReader br = new BinaryReader(input);
@@ -220,15 +202,14 @@ namespace ZombieKiller
                 br.Close();
                 return playerData;
             }
-            string text = "Save file " + pFileName + " does not exist. Creating new save.";
-            bool hasPlayed = CSingleton<CZombieKiller>.Instance.hasPlayed;
-            if (hasPlayed)
+            string message = "Save file " + pFileName + " does not exist. Creating new save.";
+            if (CSingleton<CZombieKiller>.Instance.hasPlayed)
             {
-                Debug.LogError(text);
+                Debug.LogError(message);
             }
             else
             {
-                Debug.Log(text);
+                Debug.Log(message);
             }
             return null;
         }
@@ -251,13 +232,12 @@ namespace ZombieKiller
             {
                 bw = new BinaryWriter(output);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                pExceptionMessage = ex2.Message;
+                pExceptionMessage = ex.Message;
                 return false;
             }
-            bool flag = pPlayerData.WriteToBinaryWriter(bw, out pExceptionMessage);
-            if (!flag)
+            if (!pPlayerData.WriteToBinaryWriter(bw, out pExceptionMessage))
             {
                 Debug.LogError("@ Error in method WriteToBinaryWriter!:" + pExceptionMessage);
                 bw.Close();
