@@ -22,28 +22,26 @@ namespace ZombieKiller
         public static string[] ConvertToLatestVersionStringForm(BinaryReader br)
         {
             br.BaseStream.Seek(0L, SeekOrigin.Begin);
-            string pClientVersion = br.ReadString();
-            int num = 0;
+            string clientVersion = br.ReadString();
+            int startIndex = 0;
             for (int i = 0; i < CSaveVersionConvertor.versionChanges.Count; i++)
             {
-                bool flag = pClientVersion == CSaveVersionConvertor.versionChanges[i];
-                if (flag)
+                if (clientVersion == CSaveVersionConvertor.versionChanges[i])
                 {
-                    num = i;
+                    startIndex = i;
                     break;
                 }
             }
             string[] array = CSaveVersionConvertor.GetStringForm(br);
             // A single-element array means GetStringForm did not recognise the version.
-            bool flag2 = array.Length <= 1;
-            if (flag2)
+            if (array.Length <= 1)
             {
-                throw new CExceptionSaveLoad("Failed to GetStringForm of version " + pClientVersion);
+                throw new CExceptionSaveLoad("Failed to GetStringForm of version " + clientVersion);
             }
             // Closing the reader also closes its stream, so the caller's later Close calls find
             // them already closed.
             br.Close();
-            for (int j = num; j < CSaveVersionConvertor.versionChanges.Count; j++)
+            for (int j = startIndex; j < CSaveVersionConvertor.versionChanges.Count; j++)
             {
                 try
                 {
@@ -64,11 +62,10 @@ namespace ZombieKiller
         /// </summary>
         public static bool NeedsConversion(BinaryReader br)
         {
-            string text = br.ReadString();
+            string version = br.ReadString();
             for (int i = 0; i < CSaveVersionConvertor.versionChanges.Count; i++)
             {
-                bool flag = text == CSaveVersionConvertor.versionChanges[i];
-                if (flag)
+                if (version == CSaveVersionConvertor.versionChanges[i])
                 {
                     return true;
                 }
@@ -83,82 +80,71 @@ namespace ZombieKiller
         /// </summary>
         public static CPlayerData GetPlayerDataFromStringForm(string[] pStringForm)
         {
-            string str = pStringForm[0];
-            bool flag = str != CPlayerData.saveVersion;
-            if (flag)
+            string version = pStringForm[0];
+            if (version != CPlayerData.saveVersion)
             {
-                Debug.LogError("Cant read this version! " + str);
+                Debug.LogError("Cant read this version! " + version);
                 Debug.Log("Need version: " + CPlayerData.saveVersion);
             }
             CPlayerData cPlayerData = new CPlayerData();
             cPlayerData.level = int.Parse(pStringForm[1]);
             cPlayerData.coins = int.Parse(pStringForm[2]);
-            bool flag2 = pStringForm.Length >= 3;
-            if (flag2)
+            if (pStringForm.Length >= 3)
             {
-                string content = pStringForm[3];
-                cPlayerData.weapons = CSingleton<CZombieKiller>.Instance.WeaponDataManager.GetWeaponsFromString(content);
+                cPlayerData.weapons = CSingleton<CZombieKiller>.Instance.WeaponDataManager.GetWeaponsFromString(pStringForm[3]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag3 = pStringForm.Length >= 4;
-            if (flag3)
+            if (pStringForm.Length >= 4)
             {
                 cPlayerData.gameTestingDimension = (EGameTestingDimension)int.Parse(pStringForm[4]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag4 = pStringForm.Length >= 5;
-            if (flag4)
+            if (pStringForm.Length >= 5)
             {
-                string content2 = pStringForm[5];
-                cPlayerData.shopItems = CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetShopItemsFromString(content2);
+                cPlayerData.shopItems = CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetShopItemsFromString(pStringForm[5]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag5 = pStringForm.Length >= 6;
-            if (flag5)
+            if (pStringForm.Length >= 6)
             {
-                string content3 = pStringForm[6];
-                cPlayerData.hintGroupsComplete = CSingleton<CZombieKiller>.Instance.HintDataManager.GetHintGroupsFromString(content3);
+                cPlayerData.hintGroupsComplete = CSingleton<CZombieKiller>.Instance.HintDataManager.GetHintGroupsFromString(pStringForm[6]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag6 = pStringForm.Length >= 7;
-            if (flag6)
+            if (pStringForm.Length >= 7)
             {
                 cPlayerData.glory = int.Parse(pStringForm[7]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag7 = pStringForm.Length >= 8;
-            if (flag7)
+            if (pStringForm.Length >= 8)
             {
                 // An empty name becomes null, which is what the 3.1→3.45 step writes here.
                 cPlayerData.userName = (string.IsNullOrEmpty(pStringForm[8]) ? null : pStringForm[8]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
-            bool flag8 = pStringForm.Length >= 9;
-            if (flag8)
+            if (pStringForm.Length >= 9)
             {
                 cPlayerData.day3BonusData = CPlayerData.GetDay3BonusDataFromString(pStringForm[9]);
             }
             else
             {
-                CSaveVersionConvertor.LogSaveStringLengthError(str, pStringForm);
+                CSaveVersionConvertor.LogSaveStringLengthError(version, pStringForm);
             }
             return cPlayerData;
         }
@@ -179,11 +165,9 @@ namespace ZombieKiller
         private static string[] GetIncreasedStringForm(string[] stringForm)
         {
             string key = stringForm[0];
-            bool flag = key == null;
-            if (!flag)
+            if (key != null)
             {
-                Dictionary<string, int> obj;
-                Dictionary<string, int> dictionary = obj = new Dictionary<string, int>(9)
+                Dictionary<string, int> versionSteps = new Dictionary<string, int>(9)
                 {
                     { "1.0", 0 },
                     { "2.5", 1 },
@@ -193,15 +177,12 @@ namespace ZombieKiller
                     { "2.9", 5 },
                     { "3.0", 6 },
                     { "3.1", 7 },
-                    {
-                        "3.45",
-                        8
-                    }
+                    { "3.45", 8 }
                 };
-                int num3;
-                if (obj.TryGetValue(key, out num3))
+                int step;
+                if (versionSteps.TryGetValue(key, out step))
                 {
-                    switch (num3)
+                    switch (step)
                     {
                         case 0:
                             // A 1.0 save is discarded: all data and prefs are wiped and reloaded,
@@ -256,8 +237,7 @@ namespace ZombieKiller
                             Array.Resize<string>(ref stringForm, 9);
                             stringForm[0] = "3.45";
                             // A quality pref of 0 is raised to 1. Other values are left alone.
-                            bool flag18 = CPlayerPrefsX.GetInt("Quality", 0) == 0;
-                            if (flag18)
+                            if (CPlayerPrefsX.GetInt("Quality", 0) == 0)
                             {
                                 Debug.Log("Changing quality from LOW to MEDIUM.");
                                 CPlayerPrefsX.SetInt("Quality", 1);
@@ -273,8 +253,7 @@ namespace ZombieKiller
                             stringForm[6] += "False;False;";
                             stringForm[9] = "0;0;0;0;false;";
                             Debug.Log("Converting sensitivity.");
-                            float @float = CPlayerPrefsX.GetFloat("Sensitivity", 3.5f);
-                            float old = @float;
+                            float old = CPlayerPrefsX.GetFloat("Sensitivity", 3.5f);
                             // Maps the old 5–100 range onto 1–6: 5→1, 100→6. A sensitivity never
                             // stored is left unset, so its default applies.
                             float value = (old - 5f) * 5f / 95f + 1f;
@@ -295,16 +274,14 @@ namespace ZombieKiller
         private static string[] GetStringForm(BinaryReader br)
         {
             br.BaseStream.Seek(0L, SeekOrigin.Begin);
-            string pClientVersion = br.ReadString();
+            string clientVersion = br.ReadString();
             string[] array = new string[]
             {
-                pClientVersion
+                clientVersion
             };
-            bool flag = pClientVersion != null;
-            if (flag)
+            if (clientVersion != null)
             {
-                Dictionary<string, int> obj;
-                Dictionary<string, int> dictionary = obj = new Dictionary<string, int>(10)
+                Dictionary<string, int> versionLayouts = new Dictionary<string, int>(10)
                 {
                     { "1.0", 0 },
                     { "2.5", 0 },
@@ -315,27 +292,20 @@ namespace ZombieKiller
                     { "3.0", 4 },
                     { "3.1", 5 },
                     { "3.45", 6 },
-                    {
-                        "3.47",
-                        7
-                    }
+                    { "3.47", 7 }
                 };
-                int num3;
-                if (obj.TryGetValue(pClientVersion, out num3))
+                int layout;
+                if (versionLayouts.TryGetValue(clientVersion, out layout))
                 {
-                    switch (num3)
+                    switch (layout)
                     {
                         case 0:
                             {
                                 // 1.0 and 2.5 share one layout: level and coins as Int32, weapons
                                 // as a string.
                                 Array.Resize<string>(ref array, 4);
-                                string[] weapons = array;
-                                int weaponIndex = 1;
-                                num3 = br.ReadInt32();
-                                weapons[weaponIndex] = num3.ToString();
-                                num3 = br.ReadInt32();
-                                array[2] = num3.ToString();
+                                array[1] = br.ReadInt32().ToString();
+                                array[2] = br.ReadInt32().ToString();
                                 array[3] = br.ReadString();
                                 return array;
                             }
@@ -343,45 +313,36 @@ namespace ZombieKiller
                             // 2.6 and 2.7 share a layout that adds the testing dimension as Int32.
                             Array.Resize<string>(ref array, 5);
                             array[1] = br.ReadInt32().ToString();
-                            num3 = br.ReadInt32();
-                            array[2] = num3.ToString();
+                            array[2] = br.ReadInt32().ToString();
                             array[3] = br.ReadString();
-                            num3 = br.ReadInt32();
-                            array[4] = num3.ToString();
+                            array[4] = br.ReadInt32().ToString();
                             return array;
                         case 2:
                             Array.Resize<string>(ref array, 6);
                             array[1] = br.ReadInt32().ToString();
-                            num3 = br.ReadInt32();
-                            array[2] = num3.ToString();
+                            array[2] = br.ReadInt32().ToString();
                             array[3] = br.ReadString();
-                            num3 = br.ReadInt32();
-                            array[4] = num3.ToString();
+                            array[4] = br.ReadInt32().ToString();
                             array[5] = br.ReadString();
                             return array;
                         case 3:
                             Array.Resize<string>(ref array, 7);
                             array[1] = br.ReadInt32().ToString();
-                            num3 = br.ReadInt32();
-                            array[2] = num3.ToString();
+                            array[2] = br.ReadInt32().ToString();
                             array[3] = br.ReadString();
-                            num3 = br.ReadInt32();
-                            array[4] = num3.ToString();
+                            array[4] = br.ReadInt32().ToString();
                             array[5] = br.ReadString();
                             array[6] = br.ReadString();
                             return array;
                         case 4:
                             Array.Resize<string>(ref array, 8);
                             array[1] = br.ReadInt32().ToString();
-                            num3 = br.ReadInt32();
-                            array[2] = num3.ToString();
+                            array[2] = br.ReadInt32().ToString();
                             array[3] = br.ReadString();
-                            num3 = br.ReadInt32();
-                            array[4] = num3.ToString();
+                            array[4] = br.ReadInt32().ToString();
                             array[5] = br.ReadString();
                             array[6] = br.ReadString();
-                            num3 = br.ReadInt32();
-                            array[7] = num3.ToString();
+                            array[7] = br.ReadInt32().ToString();
                             return array;
                         // From 3.1 on, every field is a string passed through
                         // CEncryptionRC4.Decrypt with CRYPT_KEY. 3.1 holds the same eight elements
@@ -422,7 +383,7 @@ namespace ZombieKiller
                     }
                 }
             }
-            Debug.LogError("Version " + pClientVersion + " does not have string representation defined!");
+            Debug.LogError("Version " + clientVersion + " does not have string representation defined!");
             return array;
         }
 
